@@ -28,7 +28,7 @@ namespace WSClassLibrary {
       return cmd;
     }
 
-    public DataTable wmGetDataTable(string sql, params object[] values) {
+    protected DataTable wmGetDataTable(string sql, params object[] values) {
       DataTable dt = new DataTable();
       using (MySqlConnection cn = new MySqlConnection(this.connection_string)) {
         new MySqlDataAdapter(this.wmGetCommand(cn, sql, values)).Fill(dt);
@@ -37,12 +37,12 @@ namespace WSClassLibrary {
     }
 
     // primera columna de la primera fila, "" si no hay
-    public string wmGetString(string sql, params object[] values) {
+    protected string wmGetString(string sql, params object[] values) {
       DataTable dt = this.wmGetDataTable(sql, values);
       return dt.Rows.Count == 0 ? "" : Convert.ToString(dt.Rows[0][0]);
     }
 
-    public int wmExecute(string sql, params object[] values) {
+    protected int wmExecute(string sql, params object[] values) {
       using (MySqlConnection cn = new MySqlConnection(this.connection_string)) {
         cn.Open();
         return this.wmGetCommand(cn, sql, values).ExecuteNonQuery();
