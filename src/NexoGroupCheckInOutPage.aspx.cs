@@ -94,8 +94,8 @@ namespace NexoWebInterop {
       this.funcValue = "change_checkin";
       string func = "?func=" + funcValue;
       string cost_begin_datetime = "";
-      if (!this.check_in.Text.Equals("")) {
-        DateTime dt = DateTime.Parse(this.check_in.Text);
+      DateTime dt;
+      if (DateTime.TryParse(this.check_in.Text, out dt)) {
         cost_begin_datetime = dt.ToString("u").TrimEnd(new char[1]{'Z'});
       }
       cost_begin_datetime = "&cost_begin_datetime=" + cost_begin_datetime;

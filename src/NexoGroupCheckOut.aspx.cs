@@ -49,17 +49,18 @@ namespace NexoWebInterop {
       // build redirection URL
       string func = "?func=" + funcValue;
       this.cost_begin_datetime.Text = check_in.Text.ToString();
-      if (!this.cost_begin_datetime.Text.Equals("")) {
-        this.cost_begin_datetime.Text = DateTime.Parse(this.cost_begin_datetime.Text).ToString("u").TrimEnd(new char[1]{'Z'});
+      DateTime dt;
+      if (DateTime.TryParse(this.cost_begin_datetime.Text, out dt)) {
+        this.cost_begin_datetime.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
       }
-      string c_b_datetime = "&cost_begin_datetime=" + this.cost_begin_datetime.Text;
-      string group_id = "&group_id=" + this.group_id.Text;
+      string c_b_datetime = "&cost_begin_datetime=" + HttpUtility.UrlEncode(this.cost_begin_datetime.Text);
+      string group_id = "&group_id=" + HttpUtility.UrlEncode(this.group_id.Text);
 
-      if (!this.check_out.Text.Equals("")) {
-        this.check_out.Text = DateTime.Parse(this.check_out.Text).ToString("u").TrimEnd(new char[1]{'Z'});
+      if (DateTime.TryParse(this.check_out.Text, out dt)) {
+        this.check_out.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
       }
-      string cost_end_datetime = "&cost_end_datetime=" + this.check_out.Text;
-      string cost_period_name = "&cost_period_name=" + this.period_name.Text;
+      string cost_end_datetime = "&cost_end_datetime=" + HttpUtility.UrlEncode(this.check_out.Text);
+      string cost_period_name = "&cost_period_name=" + HttpUtility.UrlEncode(this.period_name.Text);
 
       string submit_do = "&submit=" + this.CheckOut.Text;
 
@@ -81,7 +82,7 @@ namespace NexoWebInterop {
 
         none_flagValue = "0";
         if (qs_group_info.check_in_datetime.Equals("")) {
-          ws_call.wmGetGroupCostMinBeginDateTime(group_id);
+          this.check_in.Text = ws_call.wmGetGroupCostMinBeginDateTime(group_id);
           none_flagValue = "1";
         }
       }

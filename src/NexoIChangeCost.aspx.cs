@@ -64,18 +64,21 @@ namespace NexoWebInterop {
       string func = "?func=" + funcValue;
       
       cost_begin_datetime.Text = check_in.Text.ToString();
-      if (!this.cost_begin_datetime.Text.Equals("")) {
-        cost_begin_datetime.Text = DateTime.Parse(this.cost_begin_datetime.Text).ToString("u").TrimEnd(new char[1]{'Z'});
+      DateTime dt;
+      if (DateTime.TryParse(this.cost_begin_datetime.Text, out dt)) {
+        cost_begin_datetime.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
       }
-      string c_b_datetime = "&cost_begin_datetime=" + cost_begin_datetime.Text;
-      string group_id = "&group_id=" + this.group_id.Text;
+      string c_b_datetime = "&cost_begin_datetime=" + HttpUtility.UrlEncode(cost_begin_datetime.Text);
+      string group_id = "&group_id=" + HttpUtility.UrlEncode(this.group_id.Text);
 
-      if (!this.new_cost_begin_datetime.Text.Equals("")) {
-        this.new_cost_begin_datetime.Text = DateTime.Parse(this.new_cost_begin_datetime.Text).ToString("u").TrimEnd(new char[1]{'Z'});
+      if (DateTime.TryParse(this.new_cost_begin_datetime.Text, out dt)) {
+        this.new_cost_begin_datetime.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
       }
 
-      string new_cost_begin_datetime = "&new_cost_begin_datetime=" + this.new_cost_begin_datetime.Text;
+      string new_cost_begin_datetime = "&new_cost_begin_datetime=" + HttpUtility.UrlEncode(this.new_cost_begin_datetime.Text);
 
+      // en el postback el indicador se toma de la entrada enviada con el formulario
+      this.none_flagValue = this.check_in.Text.Equals("") ? "1" : "0";
       string none_flag = "&none_flag=" + this.none_flagValue;
 
       string submit_do = "&submit=" + this.CheckIn.Text;

@@ -25,6 +25,9 @@ namespace NexoWebInterop.Tests {
       Assert.Contains("/cdxrep61.aspx?", b.url);
       Assert.Equal("1", b.wmField("group_id"));
       b.html = form;
+      await b.wmPost("CheckIn", "check_in", "el lunes");
+      Assert.Equal("1", b.wmField("group_id"));
+      b.html = form;
       await b.wmPost("CheckOut");
       Assert.Contains("/cdxrep62.aspx?", b.url);
       Assert.Equal("1", b.wmField("group_id"));
@@ -40,12 +43,14 @@ namespace NexoWebInterop.Tests {
       Assert.Equal("2026-11-12 18:00:00", b.wmField("new_cost_begin_datetime"));
       await b.wmPost("CheckIn", "new_cost_begin_datetime", "2026-12-05 10:00:00");
       Assert.Contains("/cdxrep63.aspx?", b.url);
+      Assert.Contains("&none_flag=1&", b.url);
       Assert.Equal("2026-12-05 10:00:00", b.wmField("new_cost_begin_datetime"));
       Assert.Contains("periodo abierto", b.html);
       await b.wmGet("cdxrep61.aspx?group_id=2");
       Assert.Equal("2026-12-05 10:00:00", b.wmField("new_cost_begin_datetime"));
       await b.wmPost("CheckIn", "new_cost_begin_datetime", "2026-12-06 07:30:00");
       Assert.Contains("Entrada cambiada", b.html);
+      Assert.Contains("&none_flag=0&", b.url);
       await b.wmPost("submit_button");
       await b.wmPost(null, "group_id", "2", "__EVENTTARGET", "group_id");
       Assert.Equal("2026-12-06 07:30:00", b.wmField("check_in"));
@@ -61,14 +66,14 @@ namespace NexoWebInterop.Tests {
       Assert.Equal("Grupo Coral", b.wmField("group_name"));
       Assert.Equal("2026-12-07 09:00:00", b.wmField("check_in"));
       Assert.Matches("^\\d{4}-\\d\\d-\\d\\d \\d\\d:\\d\\d:\\d\\d$", b.wmField("check_out"));
-      await b.wmPost("CheckOut", "check_out", "2026-12-08 20:00:00", "period_name", "Concierto navidad");
+      await b.wmPost("CheckOut", "check_out", "2026-12-08 20:00:00", "period_name", "Concierto navidad #2");
       Assert.Contains("/cdxrep64.aspx?", b.url);
       Assert.Contains("Salida guardada", b.html);
       await b.wmPost("submit_button");
       await b.wmPost(null, "group_id", "3", "__EVENTTARGET", "group_id");
       Assert.Equal("", b.wmField("check_in"));
       await b.wmGet("NexoHistoryPage.aspx");
-      Assert.Contains("<td>Grupo Coral</td><td>2026-12-07 09:00:00</td><td>2026-12-08 20:00:00</td><td>Concierto navidad</td>", b.html);
+      Assert.Contains("<td>Grupo Coral</td><td>2026-12-07 09:00:00</td><td>2026-12-08 20:00:00</td><td>Concierto navidad #2</td>", b.html);
     }
 
     [Fact]
