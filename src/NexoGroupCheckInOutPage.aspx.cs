@@ -96,7 +96,7 @@ namespace NexoWebInterop {
       string cost_begin_datetime = "";
       DateTime dt;
       if (DateTime.TryParse(this.check_in.Text, out dt)) {
-        cost_begin_datetime = dt.ToString("u").TrimEnd(new char[1]{'Z'});
+        cost_begin_datetime = dt.ToString("u").TrimEnd('Z');
       }
       cost_begin_datetime = "&cost_begin_datetime=" + cost_begin_datetime;
       string group_id = "&group_id=" + this.group_id.Text;

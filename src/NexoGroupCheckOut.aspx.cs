@@ -48,16 +48,16 @@ namespace NexoWebInterop {
     public void submit_doCheckOut(object sender, System.EventArgs e) {
       // build redirection URL
       string func = "?func=" + funcValue;
-      this.cost_begin_datetime.Text = check_in.Text.ToString();
+      this.cost_begin_datetime.Text = check_in.Text;
       DateTime dt;
       if (DateTime.TryParse(this.cost_begin_datetime.Text, out dt)) {
-        this.cost_begin_datetime.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
+        this.cost_begin_datetime.Text = dt.ToString("u").TrimEnd('Z');
       }
       string c_b_datetime = "&cost_begin_datetime=" + HttpUtility.UrlEncode(this.cost_begin_datetime.Text);
       string group_id = "&group_id=" + HttpUtility.UrlEncode(this.group_id.Text);
 
       if (DateTime.TryParse(this.check_out.Text, out dt)) {
-        this.check_out.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
+        this.check_out.Text = dt.ToString("u").TrimEnd('Z');
       }
       string cost_end_datetime = "&cost_end_datetime=" + HttpUtility.UrlEncode(this.check_out.Text);
       string cost_period_name = "&cost_period_name=" + HttpUtility.UrlEncode(this.period_name.Text);

@@ -63,16 +63,16 @@ namespace NexoWebInterop {
       // build redirection URL
       string func = "?func=" + funcValue;
       
-      cost_begin_datetime.Text = check_in.Text.ToString();
+      cost_begin_datetime.Text = check_in.Text;
       DateTime dt;
       if (DateTime.TryParse(this.cost_begin_datetime.Text, out dt)) {
-        cost_begin_datetime.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
+        cost_begin_datetime.Text = dt.ToString("u").TrimEnd('Z');
       }
       string c_b_datetime = "&cost_begin_datetime=" + HttpUtility.UrlEncode(cost_begin_datetime.Text);
       string group_id = "&group_id=" + HttpUtility.UrlEncode(this.group_id.Text);
 
       if (DateTime.TryParse(this.new_cost_begin_datetime.Text, out dt)) {
-        this.new_cost_begin_datetime.Text = dt.ToString("u").TrimEnd(new char[1]{'Z'});
+        this.new_cost_begin_datetime.Text = dt.ToString("u").TrimEnd('Z');
       }
 
       string new_cost_begin_datetime = "&new_cost_begin_datetime=" + HttpUtility.UrlEncode(this.new_cost_begin_datetime.Text);
